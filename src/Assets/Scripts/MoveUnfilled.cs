@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class MoveUnfilled : MonoBehaviour
+{
+    public ToolBar toolBar;
+    public int id;
+    // Start is called before the first frame update
+    void Start()
+    {
+        toolBar = GameObject.Find("Toolbar").GetComponent<ToolBar>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        RaycastHit2D hit = Physics2D.Raycast(mousePos, Vector2.zero);
+
+        if(hit.collider != null && hit.collider.gameObject == this.gameObject)
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                MovingItem();
+            }
+        }
+    }
+
+
+    void MovingItem()
+    {
+        if(toolBar.selectedItem == null && !toolBar.clicked)
+        {
+             toolBar.selectedItem = this.gameObject;
+             toolBar.clicked = true;
+             toolBar.itemId = id;
+             toolBar.selectedItem.GetComponent<BoxCollider2D>().enabled = false;
+            this.enabled = false;
+        }
+
+    }
+}
