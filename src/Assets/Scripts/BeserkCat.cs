@@ -56,6 +56,7 @@ public class BeserkCat : MonoBehaviour
         anim.SetBool("Berserk", true);
         catSpriteRenderer.sprite = GlobalSpriteStorage.beserkingCat;
         catMovement.destination = target.transform;
+        catMovement.aiSetter.target = target.transform;
         catMovement.speed = 1f;
         catMovement.LocationSecured = true;
         isBeserk = true;
