@@ -12,6 +12,14 @@ public static class Host
 {
     const float FrameSeconds = 0.02f;
 
+    // Loads the first scene and runs the frame that first shows it.
+    public static void Start(string scene)
+    {
+        Scenes.Register();
+        SceneManager.LoadScene(scene);
+        Frame();
+    }
+
     public static void Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);

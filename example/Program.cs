@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 // Starts the game the way the Unity player does: loads the first scene, then plays typed commands.
 public static class Program
@@ -16,8 +15,7 @@ public static class Program
         }
         bool quit = false;
         Application.quitting += () => quit = true;
-        Scenes.Register();
-        SceneManager.LoadScene(first);
+        Host.Start(first);
         string line;
         while (!quit && (line = Console.ReadLine()) != null && line.Trim() != "Quit")
         {
