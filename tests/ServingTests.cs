@@ -51,4 +51,26 @@ public class ServingTests
         Assert.False(level.Toolbar.clicked);
         Assert.DoesNotContain(Engine.Objects, g => g.name == "WaterBottle(Clone)");
     }
+
+    [Fact]
+    public void ItemsOnlyGoWhereTheyFit()
+    {
+        Level level = Play.Load("TutorialLvl");
+        Play.Do("press FoodBowlButton", "click -3 0", "press WaterBowlButton", "click 3 0");
+        GameObject food = Play.At(-3, 0), water = Play.At(3, 0);
+        Play.Do("press Food", "click 3 0", "press Water", "click -3 0");
+        Assert.Equal(("FoodBowl", "WaterBowl"), (food.tag, water.tag));
+        Assert.Single(Engine.Objects, g => g.name == "FoodBag(Clone)" || g.name == "WaterBottle(Clone)");
+
+        food.layer = LayerMask.NameToLayer("selected");
+        Play.Do("press Food", "click -3 0");
+        Assert.Equal("FoodBowl", food.tag);
+
+        Play.Do("press FoodBowlButton", "click 3 0");
+        Assert.True(level.Toolbar.clicked);
+        Assert.Same(water, Play.At(3, 0));
+        Play.Do("click 0 3");
+        Assert.NotNull(Play.At(0, 3));
+        Assert.False(level.Toolbar.clicked);
+    }
 }
