@@ -12,11 +12,12 @@ public static class Host
 {
     const float FrameSeconds = 0.02f;
 
-    // Loads the first scene and runs the frame that first shows it.
-    public static void Start(string scene)
+    // Loads the first scene and runs the frame that first shows it; a setup may change its numbers before that.
+    public static void Start(string scene, Action<Level> setup = null)
     {
         Scenes.Register();
         SceneManager.LoadScene(scene);
+        setup?.Invoke(Scenes.Current);
         Frame();
     }
 

@@ -10,10 +10,7 @@ static class Play
         Random.InitState(7);
         Time.timeScale = 1;
         System.Console.SetOut(TextWriter.Null);
-        Scenes.Register();
-        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
-        setup?.Invoke(Scenes.Current);
-        Host.Run("wait 0.02");
+        Host.Start(scene, setup);
         return Scenes.Current;
     }
 
