@@ -35,7 +35,7 @@ public static class Host
                     break;
                 case "click":
                     Engine.Click(Number(words[1]), Number(words[2]));
-                    Scenes.Current.Time += Time.deltaTime;
+                    Frame();
                     break;
                 case "move":
                     Engine.MoveMouse(Number(words[1]), Number(words[2]));
