@@ -96,9 +96,15 @@ public class LevelTests
         Play.Do("wait 7");
         Assert.True(person == null);
 
+        Play.Do("wait 8");
+        BeserkCat cat = GameObject.FindGameObjectsWithTag("Cat").Select(c => c.GetComponent<BeserkCat>()).Single(c => c.isBeserk);
+        Pathfinding.AIDestinationSetter path = cat.GetComponent<Pathfinding.AIDestinationSetter>();
+        Object.Destroy(path.target.gameObject);
+        Play.Do("wait 1.5");
+        Assert.Equal(GameObject.FindGameObjectWithTag("Person").transform, path.target);
+
         Play.Do("wait 60");
         Assert.True(level.Result.GameLoseScreen.activeSelf);
-        BeserkCat cat = GameObject.FindGameObjectsWithTag("Cat").Select(c => c.GetComponent<BeserkCat>()).Single(c => c.isBeserk);
         Assert.Equal("BerserkCat", Play.Sprite(cat.gameObject));
     }
 

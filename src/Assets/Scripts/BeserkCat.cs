@@ -39,7 +39,7 @@ public class BeserkCat : MonoBehaviour
         }
         if(isBeserk == true && target == null)
         {
-            FindAndBerserk();
+            StartCoroutine(FindAndBerserk());
         }
     }
     private IEnumerator FindAndBerserk() //it searches for a person and then berserks
