@@ -21,8 +21,7 @@ public class CatTests
             l.Cat.GetComponent<CatMovement>().Odds = 0;
             l.Cat.GetComponent<CatMovement>().waterOdds = 5;
         });
-        Play.Do("press FoodBowlButton", "click -4 0", "press FoodBowlButton", "click 4 0", "press WaterBowlButton", "click 0 -3");
-        GameObject near = Play.At(-4, 0), far = Play.At(4, 0), water = Play.At(0, -3);
+        GameObject near = Play.Bowl("FoodBowlButton", -4, 0), far = Play.Bowl("FoodBowlButton", 4, 0), water = Play.Bowl("WaterBowlButton", 0, -3);
         Play.Do("press Food", "click -4 0", "press Food", "click 4 0", "wait 5", "press Water", "click 0 -3");
         CatMovement cat = GameObject.FindGameObjectWithTag("Cat").GetComponent<CatMovement>();
         Assert.Same(near.transform.Find("Left"), cat.destination);
@@ -69,8 +68,8 @@ public class CatTests
         Play.Do("wait 10.1");
         CatMovement[] cats = GameObject.FindGameObjectsWithTag("Cat").Select(c => c.GetComponent<CatMovement>()).ToArray();
         cats[0].hasCatAte = true;
-        Play.Do("press FoodBowlButton", "click -6 0", "press WaterBowlButton", "click 6 0", "press Food", "click -6 0");
-        GameObject food = Play.At(-6, 0), water = Play.At(6, 0);
+        GameObject food = Play.Bowl("FoodBowlButton", -6, 0), water = Play.Bowl("WaterBowlButton", 6, 0);
+        Play.Do("press Food", "click -6 0");
         Assert.Null(cats[0].destination);
         Assert.Same(food.transform, cats[1].destination.parent);
 

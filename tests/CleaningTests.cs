@@ -5,13 +5,6 @@ public class CleaningTests
 {
     static readonly int Contamination = LayerMask.NameToLayer("Contamination");
 
-    // Bowls set out before the first cat comes in at 5 s.
-    static GameObject Bowl(string button, float x, float y)
-    {
-        Play.Do("press " + button, $"click {x} {y}");
-        return Play.At(x, y);
-    }
-
     // As a cat leaves it: filled, so no longer movable, then dirty.
     static GameObject Contaminated(GameObject bowl, Sprite sprite, string tag = null)
     {
@@ -33,10 +26,10 @@ public class CleaningTests
         Play.Do("press Broom");
         Assert.False(cleaning.CleaningToolSelected || Play.Grey("Broom"));
 
-        GameObject food = Contaminated(Bowl("FoodBowlButton", -3, 0), GlobalSpriteStorage.contaminatedFoodBowl);
+        GameObject food = Contaminated(Play.Bowl("FoodBowlButton", -3, 0), GlobalSpriteStorage.contaminatedFoodBowl);
         food.GetComponent<PestAttraction>().pestArrival = true;
         GameObject poop = Play.Make(level.Poop, 2, 2);
-        GameObject water = Contaminated(Bowl("WaterBowlButton", 3, -2), GlobalSpriteStorage.stagnentWaterBowl, "filledWaterBowls");
+        GameObject water = Contaminated(Play.Bowl("WaterBowlButton", 3, -2), GlobalSpriteStorage.stagnentWaterBowl, "filledWaterBowls");
         Assert.Equal(-300, level.Bar.Score);
 
         Play.Do("press Broom", "click -3 0");
@@ -60,7 +53,7 @@ public class CleaningTests
     {
         Level level = Play.Load("TutorialLvl");
         Cleaning cleaning = GameObject.Find("Cleaning").GetComponent<Cleaning>();
-        GameObject pests = Contaminated(Bowl("FoodBowlButton", -3, 0), GlobalSpriteStorage.FoodBowlWithPests, "Pests");
+        GameObject pests = Contaminated(Play.Bowl("FoodBowlButton", -3, 0), GlobalSpriteStorage.FoodBowlWithPests, "Pests");
         GameObject poop = Play.Make(level.Poop, 2, 2);
         Play.Do("wait 0.1", "press Broom", "click 5 3");
         Assert.True(cleaning.CleaningToolSelected);
@@ -80,9 +73,9 @@ public class CleaningTests
     public void StandingWaterAndDirtyBowlsDrawPests()
     {
         Level level = Play.Load("TutorialLvl");
-        GameObject water = Bowl("WaterBowlButton", 3, -2);
+        GameObject water = Play.Bowl("WaterBowlButton", 3, -2);
         Play.Do("press Water", "click 3 -2");
-        GameObject food = Contaminated(Bowl("FoodBowlButton", -3, 0), GlobalSpriteStorage.contaminatedFoodBowl);
+        GameObject food = Contaminated(Play.Bowl("FoodBowlButton", -3, 0), GlobalSpriteStorage.contaminatedFoodBowl);
         food.GetComponent<PestAttraction>().pestArrival = true;
 
         Play.Do("wait 20");
@@ -100,13 +93,13 @@ public class CleaningTests
     public void TrashTakesPestsAndPlainThingsButNotImmortalReservedOrCleanable()
     {
         Level level = Play.Load("TutorialLvl");
-        GameObject pests = Contaminated(Bowl("FoodBowlButton", -6, 0), GlobalSpriteStorage.FoodBowlWithPests, "Pests");
-        GameObject plain = Bowl("FoodBowlButton", -3, 0);
-        GameObject immortal = Bowl("FoodBowlButton", 0, 0);
+        GameObject pests = Contaminated(Play.Bowl("FoodBowlButton", -6, 0), GlobalSpriteStorage.FoodBowlWithPests, "Pests");
+        GameObject plain = Play.Bowl("FoodBowlButton", -3, 0);
+        GameObject immortal = Play.Bowl("FoodBowlButton", 0, 0);
         immortal.layer = LayerMask.NameToLayer("Immortal");
-        GameObject reserved = Bowl("FoodBowlButton", 3, 0);
+        GameObject reserved = Play.Bowl("FoodBowlButton", 3, 0);
         reserved.layer = LayerMask.NameToLayer("selected");
-        GameObject dirty = Contaminated(Bowl("FoodBowlButton", 6, 0), GlobalSpriteStorage.contaminatedFoodBowl);
+        GameObject dirty = Contaminated(Play.Bowl("FoodBowlButton", 6, 0), GlobalSpriteStorage.contaminatedFoodBowl);
 
         Play.Do("press Trash", "click 3 0", "click 6 0");
         Assert.True(level.Toolbar.clicked);

@@ -26,6 +26,13 @@ static class Play
         return output.ToString();
     }
 
+    // A bowl set out from its toolbar button.
+    public static GameObject Bowl(string button, float x, float y)
+    {
+        Do("press " + button, $"click {x} {y}");
+        return At(x, y);
+    }
+
     // The object whose collider holds the point, as a click there would find it.
     public static GameObject At(float x, float y) => Physics2D.Raycast(new Vector2(x, y), Vector2.zero).collider?.gameObject;
 

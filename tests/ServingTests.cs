@@ -25,8 +25,8 @@ public class ServingTests
     public void BowlsArePlacedFilledMovedAndItemsDropped()
     {
         Level level = Play.Load("TutorialLvl");
-        Play.Do("wait 5", "press FoodBowlButton", "click 0 0");
-        GameObject bowl = Play.At(0, 0);
+        Play.Do("wait 5");
+        GameObject bowl = Play.Bowl("FoodBowlButton", 0, 0);
         Assert.Equal("FoodBowl", bowl.tag);
         Assert.False(level.Toolbar.clicked);
 
@@ -56,8 +56,7 @@ public class ServingTests
     public void ItemsOnlyGoWhereTheyFit()
     {
         Level level = Play.Load("TutorialLvl");
-        Play.Do("press FoodBowlButton", "click -3 0", "press WaterBowlButton", "click 3 0");
-        GameObject food = Play.At(-3, 0), water = Play.At(3, 0);
+        GameObject food = Play.Bowl("FoodBowlButton", -3, 0), water = Play.Bowl("WaterBowlButton", 3, 0);
         Play.Do("press Food", "click 3 0", "press Water", "click -3 0");
         Assert.Equal(("FoodBowl", "WaterBowl"), (food.tag, water.tag));
         Assert.Single(Engine.Objects, g => g.name == "FoodBag(Clone)" || g.name == "WaterBottle(Clone)");
