@@ -18,7 +18,8 @@ public class LevelTests
         Assert.True(level.Result.GameLoseScreen.activeSelf);
         Assert.Equal(0, Time.timeScale);
 
-        foreach ((int poops, int stars) in new[] { (0, 3), (1, 2), (3, 1) })
+        PlayerPrefs.SetInt("Stars", 0);
+        foreach ((int poops, int stars, int total) in new[] { (0, 3, 3), (1, 2, 5), (3, 1, 6) })
         {
             level = Play.Load("TutorialLvl", l =>
             {
@@ -28,7 +29,7 @@ public class LevelTests
             });
             Play.Do("wait 3.1");
             Assert.True(level.Result.GameWinScreen.activeSelf);
-            Assert.Equal(stars, PlayerPrefs.GetInt("Stars"));
+            Assert.Equal(total, PlayerPrefs.GetInt("Stars"));
             Assert.Equal(stars, level.Result.stars.GetComponentsInChildren<Image>().Count(s => s.color.Equals(Color.white)));
         }
     }

@@ -35,6 +35,10 @@ public class WinOrLose : MonoBehaviour
 
     public void Win()
     {
+        if(GameWinScreen.activeSelf)
+        {
+            return;
+        }
         UpdateStars();
         Time.timeScale = 0f;
         GameWinScreen.SetActive(true);
@@ -70,6 +74,6 @@ public class WinOrLose : MonoBehaviour
             }
         }
 
-        PlayerPrefs.SetInt(StarsKey, starsObtained);
+        PlayerPrefs.SetInt(StarsKey, PlayerPrefs.GetInt(StarsKey, 0) + starsObtained);
     }
 }
