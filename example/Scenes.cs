@@ -36,7 +36,7 @@ public static class Scenes
     {
         if (!registered)
         {
-            SceneManager.sceneLoaded += scene => Build(scene.name);
+            SceneManager.sceneLoaded += (scene, mode) => Build(scene.name);
             registered = true;
         }
     }

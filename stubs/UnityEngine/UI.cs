@@ -39,6 +39,11 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.SceneManagement
 {
+    public enum LoadSceneMode
+    {
+        Single
+    }
+
     public struct Scene
     {
         public string name { get; internal set; }
@@ -49,7 +54,7 @@ namespace UnityEngine.SceneManagement
         static Scene active;
 
         // Raised once the old scene is gone, so that the host builds the new one.
-        public static event Action<Scene> sceneLoaded;
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() => active;
 
@@ -57,7 +62,7 @@ namespace UnityEngine.SceneManagement
         {
             Engine.Clear();
             active = new Scene { name = name };
-            sceneLoaded?.Invoke(active);
+            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
     }
 }
