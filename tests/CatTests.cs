@@ -84,5 +84,6 @@ public class CatTests
         Play.Do("wait 10");
         Assert.Equal("EmptyWaterBowl", Play.Sprite(water));
         Assert.Equal("WaterBowl", water.tag);
+        Assert.True(water.GetComponent<MoveUnfilled>().enabled);
     }
 }

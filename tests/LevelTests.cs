@@ -19,7 +19,7 @@ public class LevelTests
         Assert.Equal(0, Time.timeScale);
 
         PlayerPrefs.SetInt("Stars", 0);
-        foreach ((int poops, int stars, int total) in new[] { (0, 3, 3), (1, 2, 5), (3, 1, 6) })
+        foreach ((int poops, int stars, int total) in new[] { (0, 3, 3), (1, 2, 5), (3, 1, 6), (6, 0, 6) })
         {
             level = Play.Load("TutorialLvl", l =>
             {
@@ -28,9 +28,8 @@ public class LevelTests
                 Enumerable.Range(0, poops).ToList().ForEach(i => Play.Make(l.Poop, i, 2));
             });
             Play.Do("wait 3.1");
-            Assert.True(level.Result.GameWinScreen.activeSelf);
-            Assert.Equal(total, PlayerPrefs.GetInt("Stars"));
-            Assert.Equal(stars, level.Result.stars.GetComponentsInChildren<Image>().Count(s => s.color.Equals(Color.white)));
+            Assert.Equal((stars > 0, stars == 0, total), (level.Result.GameWinScreen.activeSelf, level.Result.GameLoseScreen.activeSelf, PlayerPrefs.GetInt("Stars")));
+            Assert.Equal(stars, level.Result.GameWinScreen.activeSelf ? level.Result.stars.GetComponentsInChildren<Image>().Count(s => s.color.Equals(Color.white)) : 0);
         }
     }
 

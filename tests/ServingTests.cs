@@ -47,7 +47,7 @@ public class ServingTests
         Play.Do("wait 2", "click 2 -2", "move 5 1");
         Assert.Equal(new Vector3(2, -2), bowl.transform.position);
 
-        Play.Do("press Water", "press Cancel");
+        Play.Do("press Water", "press Water", "press Cancel");
         Assert.False(level.Toolbar.clicked);
         Assert.DoesNotContain(Engine.Objects, g => g.name == "WaterBottle(Clone)");
     }

@@ -12,12 +12,14 @@ public class BeserkCat : MonoBehaviour
 
     [Header("Beserk Conditions")]
     public float timeUntilBeserk;
+    private float beserkDelay; //the countdown's starting value
     public bool isBeserk; //if the cat is berserk
 
     private void Start()
     {
         catSpriteRenderer = GetComponent<SpriteRenderer>();
         catMovement = GetComponent<CatMovement>();
+        beserkDelay = timeUntilBeserk;
     }
     private void Update()
     {
@@ -35,7 +37,7 @@ public class BeserkCat : MonoBehaviour
         }
         else
         {
-            timeUntilBeserk = 0;
+            timeUntilBeserk = beserkDelay;
         }
         if(isBeserk == true && target == null)
         {

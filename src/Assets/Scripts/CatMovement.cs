@@ -243,7 +243,7 @@ public class CatMovement : MonoBehaviour
             }
 
             destination = filledBowls[0].transform;
-            float closestDistance = Vector2.Distance(transform.position, filledBowls[0].transform.position);
+            float closestDistance = float.MaxValue;
 
             // Find the closest food bowl ++ Check if the cat has eaten or drank or both first before deciding where to go
             
@@ -408,6 +408,7 @@ public class CatMovement : MonoBehaviour
             if (spriteRenderer.sprite == GlobalSpriteStorage.halfEmptyWaterBowl)
             {
                 spriteRenderer.sprite = GlobalSpriteStorage.emptyWaterBowl;
+                destination.parent.gameObject.GetComponent<MoveUnfilled>().enabled = true;
             }
             else
             {

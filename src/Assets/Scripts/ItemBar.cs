@@ -27,7 +27,7 @@ public class ItemBar : MonoBehaviour
         
     }
 
-    void FixedUpdate()
+    void Update()
     {
         Vector2 mousePos =
         Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -37,6 +37,7 @@ public class ItemBar : MonoBehaviour
 
     public IEnumerator PlayAnim(GameObject selectedItem)
     {
+        clicked = true;
         selectedItem.transform.position += Vector3.up / 2;
         selectedItem.GetComponent<Animator>().SetBool("AnimActive", true);
         yield return new WaitForSeconds(1.5f);
@@ -50,6 +51,10 @@ public class ItemBar : MonoBehaviour
 
         if (selectedObject != null)
         {
+            if (clicked)
+            {
+                return;
+            }
             selectedItem.transform.position = raycastOrigin;
             if (Input.GetMouseButtonDown(0))
             {

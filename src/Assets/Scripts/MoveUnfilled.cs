@@ -10,8 +10,8 @@ public class MoveUnfilled : MonoBehaviour
         toolBar = GameObject.Find("Toolbar").GetComponent<ToolBar>();
     }
 
-    // Update is called once per frame
-    void Update()
+    // LateUpdate is called once per frame, after the toolbar's Update has handled the same click
+    void LateUpdate()
     {
         Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         RaycastHit2D hit = Physics2D.Raycast(mousePos, Vector2.zero);

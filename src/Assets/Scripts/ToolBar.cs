@@ -137,7 +137,7 @@ public class ToolBar : MonoBehaviour
         
         itemId = id;
 
-        if (check != itemId)
+        if (check != itemId || clicked)
         {
             SwitchItem();
         }

@@ -128,7 +128,7 @@ public class ToolBarNew : MonoBehaviour
                 break;
 
             case 4:
-                if(hit.collider != null && hit.collider.gameObject.layer == LayerMask.NameToLayer("Destructible"))
+                if(hit.collider != null && hit.collider.gameObject.layer != LayerMask.NameToLayer("Immortal"))
                 {
                     if (hit.collider.gameObject.layer != LayerMask.NameToLayer("selected") && (hit.collider.gameObject.layer != LayerMask.NameToLayer("Contamination") || (hit.collider.gameObject.layer == LayerMask.NameToLayer("Contamination") && hit.collider.CompareTag("Pests"))))
                     {
@@ -154,7 +154,7 @@ public class ToolBarNew : MonoBehaviour
         Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         itemId = id;
 
-        if (check != itemId)
+        if (check != itemId || clicked)
         {
             SwitchItem();
         }

@@ -36,7 +36,7 @@ public class Clock : MonoBehaviour
             {
                 winOrLose.Lose();
             }
-            else if(timePassed >= levelDurationSec && catCount.catsHaveBeenFed)
+            else if(timePassed >= levelDurationSec && catCount.catsHaveBeenFed && cleaninessBar.cleanlinessImage.fillAmount >= 0.5f)
             {
                 winOrLose.Win();
             }

@@ -191,7 +191,7 @@ public class CatMovementTest : MovementBase
             {
                 //initial default value for comparison
                 destination = filledBowls[0].transform;
-                float minDistance = Vector2.Distance(transform.position, filledBowls[0].transform.position);
+                float minDistance = float.MaxValue;
                 //find the closest bowl to the cat
                 foreach (GameObject destinationObject in filledBowls)
                 {
@@ -370,6 +370,7 @@ public class CatMovementTest : MovementBase
             if (spriteRenderer.sprite == GlobalSpriteStorage.halfEmptyWaterBowl)
             {
                 spriteRenderer.sprite = GlobalSpriteStorage.emptyWaterBowl;
+                destination.parent.gameObject.GetComponent<MoveUnfilled>().enabled = true;
             }
             else
             {
